@@ -18,6 +18,7 @@ namespace SNAIL
 
         private void InitializeData()
         {
+            PersonList.ItemsSource = PersonMock.GetPeople();
         }
 
         private void listBox1_SelectionChanged(object sender, SelectionChangedEventArgs e)
