@@ -25,23 +25,27 @@ namespace Contacts
             outlookContact.Attachments.Add(new Attachment("ContactPicture.jpg", new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }));
 
             List<Contact> contacts = new List<Contact>();
+            // The same person reached as a sender, a recipient or an Outlook contact is one entry.
+            Contact Known(Contact contact)
+            {
+                int index = contacts.IndexOf(contact);
+                if (index >= 0)
+                    return contacts[index];
+                contacts.Add(contact);
+                return contact;
+            }
+
             List<MailMessage> messages = new List<MailMessage>();
             foreach (MailItem mail in inbox)
             {
-                Contact sender = new Contact(mail);
-                if (!contacts.Contains(sender))
-                    contacts.Add(sender);
-                contacts[contacts.IndexOf(sender)].ReceivedFromCount++;
+                Known(new Contact(mail)).ReceivedFromCount++;
                 messages.Add(new MailMessage(mail));
             }
             foreach (Recipient recipient in sentTo)
             {
-                Contact contact = new Contact(recipient);
-                if (!contacts.Contains(contact))
-                    contacts.Add(contact);
-                contacts[contacts.IndexOf(contact)].SentToCount++;
+                Known(new Contact(recipient)).SentToCount++;
             }
-            Contact cleo = contacts[contacts.IndexOf(new Contact(outlookContact))];
+            Contact cleo = Known(new Contact(outlookContact));
             cleo.OutlookContact = outlookContact.EntryID;
             cleo.ContactImagePath = Contact.GetContactPicturePath(outlookContact);
 
