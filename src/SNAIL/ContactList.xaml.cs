@@ -8,9 +8,9 @@ namespace SNAIL
     /// <summary>
     /// Interaction logic for ContactList.xaml
     /// </summary>
-    public partial class UserControl2 : UserControl
+    public partial class ContactList : UserControl
     {
-        public UserControl2()
+        public ContactList()
         {
             InitializeComponent();
             InitializeData();
