@@ -21,7 +21,7 @@ namespace SNAIL
             PersonList.ItemsSource = PersonMock.GetPeople();
         }
 
-        private void listBox1_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void PersonList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 
         }
